@@ -187,10 +187,11 @@ namespace UnityEngine
         // to the registered object; the pay SDK only records, it never reports a payment itself.
         private object Native(string member, params object[] args)
         {
-            string call = className + "." + member + "(" + string.Join(", ", args) + ")";
+            string key = className + "." + member;
+            string call = key + "(" + string.Join(", ", args) + ")";
             Calls.Add(call);
             Debug.Log("native " + call);
-            switch (className + "." + member)
+            switch (key)
             {
                 case "com.unity3d.player.UnityPlayer.currentActivity":
                     return new AndroidJavaObject("android.app.Activity");
