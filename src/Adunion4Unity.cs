@@ -4,12 +4,12 @@ using UnityEngine;
 public class Adunion4Unity
 {
     private static Adunion4Unity mInstance;
-    private readonly string AdndroidAdPackageName = "com.sdkcall.UnityCall";
+    private readonly string AndroidAdClassName = "com.sdkcall.UnityCall";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private AndroidJavaClass mAndroidAdClass;
     private readonly string AndroidPayClassName = "com.payfunc.paysdk.PayCall";
     private AndroidJavaClass mAndroidPayClass;
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mAndroidGameObj;
     private AndroidJavaObject mActivity;
     private AndroidJavaObject mWindow;
     private bool isShowMask;
@@ -35,7 +35,7 @@ public class Adunion4Unity
     private void Init()
     {
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         if (mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
 
