@@ -168,11 +168,10 @@ public class Adunion4Unity
     /// </summary>
     public long getFakeServerTime()
     {
-        DateTime d1 = new DateTime(1970, 1, 1);
-        TimeSpan diff = System.DateTime.Now - d1;
+        DateTime epoch = new DateTime(1970, 1, 1);
+        TimeSpan diff = DateTime.Now - epoch;
 
-        long seconds = diff.Ticks / System.TimeSpan.TicksPerSecond;
-        return seconds;
+        return diff.Ticks / TimeSpan.TicksPerSecond;
     }
 
     public void Toast(string msg)
