@@ -6,9 +6,9 @@
  /// </summary>
  public class UparpuAndroidBridge
  {
-	private static readonly string AndroidBridge = "com.AdHelperProxy.UparpuADHelperProxy";
+	private static readonly string AndroidBridgeClassName = "com.AdHelperProxy.UparpuADHelperProxy";
 	public static UparpuAndroidBridge _instance = null;
-	private static AndroidJavaClass _AndroidJavaClass = null;
+	private static AndroidJavaClass _bridgeClass = null;
  
 	public UparpuAndroidBridge ()
 	{
@@ -71,10 +71,10 @@
 	/// </summary>
 	private AndroidJavaClass getBridge()
 	{
-		if (_AndroidJavaClass == null)
-			_AndroidJavaClass = new AndroidJavaClass (AndroidBridge);
+		if (_bridgeClass == null)
+			_bridgeClass = new AndroidJavaClass (AndroidBridgeClassName);
  
-		return _AndroidJavaClass;
+		return _bridgeClass;
 	}
 
     public void exitGame()
